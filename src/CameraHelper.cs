@@ -1,0 +1,43 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class CameraHelper : MonoBehaviour
+{
+    static float pixelPerUnit;
+    public static void InitCamera()
+    {
+        pixelPerUnit = Screen.height / 2f / Camera.main.orthographicSize;
+    }
+    public static float CameraWidth
+    {
+        get
+        {
+            Camera cam = Camera.main;
+            var height = 2F * cam.orthographicSize;
+            var width = height * cam.aspect;
+
+            return width;
+        }
+    }
+
+    public static float CameraHeight
+    {
+        get
+        {
+            Camera cam = Camera.main;
+            float screenHeight = 2F * cam.orthographicSize;
+
+            return screenHeight;
+        }
+    }
+
+    public static int UnitToPixel(float unit)
+    {
+        return (int)(unit * pixelPerUnit);
+    }
+    public static float PixelToUnit(int pixel)
+    {
+        return pixel / pixelPerUnit;
+    }
+
+}
