@@ -196,6 +196,7 @@ public static class Host
 
         var map = Make("MapManager", managers, typeof(MapManager), typeof(MapEvents), typeof(BoxCollider2D));
         map.GetComponent<BoxCollider2D>().size = new Vector2(8, 8);
+        map.layer = LayerMask.NameToLayer("Ignore Raycast");
         var mapManager = map.GetComponent<MapManager>();
         mapManager.GridBorder = gridBorder;
         mapManager.EndPointPrefap = endPoint;

@@ -263,7 +263,7 @@ namespace UnityEngine
             Input.currentTouches = new[] { new Touch { tapCount = tapCount } };
         }
 
-        /// <summary>The mouse at a world point: colliders under it get the mouse messages.</summary>
+        /// <summary>The mouse at a world point: the nearest collider under it, unless it ignores raycasts, gets the mouse messages.</summary>
         public static void MoveMouse(Vector2 worldPoint)
         {
             mousePosition = worldPoint;
@@ -275,7 +275,7 @@ namespace UnityEngine
         static void UpdateMouse()
         {
             GameObject hit = LoadedObjects()
-                .Where(o => o.GetComponent<BoxCollider2D>() != null && o.GetComponent<BoxCollider2D>().bounds.Contains(mousePosition))
+                .Where(o => o.layer != LayerMask.NameToLayer("Ignore Raycast") && o.GetComponent<BoxCollider2D>() != null && o.GetComponent<BoxCollider2D>().bounds.Contains(mousePosition))
                 .OrderBy(o => o.transform.position.z).FirstOrDefault();
             if (hovered != hit && hovered != null)
             {
