@@ -155,6 +155,8 @@ public class AdsManager : MonoBehaviour
 
     public void ShowBanner()
     {
+        banner = new BannerView("YOUR_ADMOB_BANNER_UNIT_ID", AdSize.SmartBanner, AdPosition.Bottom);
+        banner.LoadAd(new AdRequest.Builder().Build());
     }
 
     /// <summary>

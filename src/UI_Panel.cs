@@ -31,14 +31,14 @@ public class UI_Panel : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Runs until stopped and refreshes once a second from wall-clock time. Minutes wraps at 60, so
-	/// 1 h 2 min 5 s shows as 02:05.
+	/// Runs until stopped or until counting is cancelled (CounterEnabled false), and refreshes once a
+	/// second from wall-clock time. Minutes wraps at 60, so 1 h 2 min 5 s shows as 02:05.
 	/// </summary>
 	public IEnumerator Timer () {
 		GameObject counter = this.gameObject.transform.FindChild ("Time").FindChild ("Timer").gameObject;
 
 		DateTime startTime = DateTime.Now;
-		while (true) {
+		while (CounterEnabled) {
 			var diff = DateTime.Now - startTime;
 			counter.GetComponent<Text>().text = String.Format ("{0:00}:{1:00}", diff.Minutes, diff.Seconds);
 			yield return new WaitForSeconds(1);
