@@ -176,6 +176,7 @@ public class AdsManager : MonoBehaviour
     public void StopAds()
     {
         AdsStop = true;
+        HideBanner();
         var data = DataHelper.GetPlayerData();
         data.AdsStop = true;
         DataHelper.SavePlayerData(data);     

@@ -78,6 +78,7 @@ public class OptionsButtons : MonoBehaviour {
         Grid.ColorsOpacity = 0.11764f;
 		TrapManager.ColorsOpacity = 1.0f;
         TrapManager.FadeEffect = FadeEffect;
+        AudioManager.AllowSFX = Sound;
         PlayerData playerData = DataHelper.GetPlayerData ();
 		playerData.GridOpacity = Grid.ColorsOpacity;
 		playerData.TrapOpacity = TrapManager.ColorsOpacity;

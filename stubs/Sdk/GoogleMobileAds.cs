@@ -86,7 +86,6 @@ namespace GoogleMobileAds.Api
             ad = new UnfilledAd("Banner ad " + adUnitId);
         }
 
-        public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
         public void LoadAd(AdRequest request)

@@ -220,7 +220,7 @@ namespace UnityEngine
 
         internal GameObject CloneTree(Dictionary<Object, Object> map)
         {
-            var copy = new GameObject(name) { tag = tag, layer = layer };
+            var copy = new GameObject(name, transform is RectTransform ? new[] { typeof(RectTransform) } : Type.EmptyTypes) { tag = tag, layer = layer };
             map[this] = copy;
             map[transform] = copy.transform;
             copy.transform.localPosition = transform.localPosition;
@@ -399,7 +399,7 @@ namespace UnityEngine
             {
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly;
+                    bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField))) && (f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly;
                     if (serialized && Serializable(f.FieldType))
                     {
                         f.SetValue(to, Copy(f.GetValue(from), map));

@@ -105,7 +105,7 @@ namespace UnityEngine
         static void LoadScene(string name)
         {
             pendingScene = null;
-            foreach (var o in objects.Where(o => o.scene == activeScene && o.transform.parent == null).ToList())
+            foreach (var o in objects.Where(o => activeScene != null && o.scene == activeScene && o.transform.parent == null).ToList())
             {
                 o.DestroyTree();
             }
