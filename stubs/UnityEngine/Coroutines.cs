@@ -2,7 +2,7 @@
  * Stand-in for the game engine's (Unity's) coroutines: StartCoroutine runs a routine to its first
  * yield at once; it then resumes once a frame after the updates: after null or WaitForEndOfFrame on
  * the next frame, after WaitForSeconds once that much scaled time has passed, after a yielded
- * Coroutine once it has ended; a yielded IEnumerator runs nested. A routine ends with its object.
+ * Coroutine as soon as it has ended; a yielded IEnumerator runs nested. A routine ends with its object.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -44,7 +44,7 @@ namespace UnityEngine
 
         internal bool Ready
         {
-            get { return Time.frameCount >= resumeFrame && Time.time >= resumeTime && (awaited == null || awaited.done); }
+            get { return awaited != null ? awaited.done : Time.frameCount >= resumeFrame && Time.time >= resumeTime; }
         }
 
         internal void Step()

@@ -197,7 +197,8 @@ namespace UnityEngine
                 Send(b, "Update");
             }
 
-            foreach (var c in coroutines.ToList().Where(c => !c.done && c.Ready))
+            // The newest first, so that a routine waiting for another resumes as soon as it ends.
+            foreach (var c in Enumerable.Reverse(coroutines.ToList()).Where(c => !c.done && c.Ready))
             {
                 Catch(() =>
                 {
