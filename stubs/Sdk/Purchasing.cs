@@ -56,15 +56,26 @@ namespace UnityEngine.Purchasing
         public string id { get; }
     }
 
-    public class Product(ProductDefinition definition, bool availableToPurchase)
+    public class Product
     {
-        public ProductDefinition definition { get; } = definition;
-        public bool availableToPurchase { get; } = availableToPurchase;
+        public Product(ProductDefinition definition, bool availableToPurchase)
+        {
+            this.definition = definition;
+            this.availableToPurchase = availableToPurchase;
+        }
+
+        public ProductDefinition definition { get; }
+        public bool availableToPurchase { get; }
     }
 
-    public class ProductCollection(IEnumerable<Product> products)
+    public class ProductCollection
     {
-        private readonly List<Product> all = new List<Product>(products);
+        private readonly List<Product> all;
+
+        public ProductCollection(IEnumerable<Product> products)
+        {
+            all = new List<Product>(products);
+        }
 
         public Product WithID(string id)
         {
@@ -72,9 +83,14 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    public class PurchaseEventArgs(Product purchasedProduct)
+    public class PurchaseEventArgs
     {
-        public Product purchasedProduct { get; } = purchasedProduct;
+        public PurchaseEventArgs(Product purchasedProduct)
+        {
+            this.purchasedProduct = purchasedProduct;
+        }
+
+        public Product purchasedProduct { get; }
     }
 
     public class StandardPurchasingModule
@@ -134,10 +150,17 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    internal class UnpaidStore(IStoreListener listener, ProductCollection products)
-        : IStoreController, IExtensionProvider
+    internal class UnpaidStore : IStoreController, IExtensionProvider
     {
-        public ProductCollection products { get; } = products;
+        private readonly IStoreListener listener;
+
+        public UnpaidStore(IStoreListener listener, ProductCollection products)
+        {
+            this.listener = listener;
+            this.products = products;
+        }
+
+        public ProductCollection products { get; }
 
         public void InitiatePurchase(Product product)
         {

@@ -11,7 +11,6 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         [SerializeField] float m_OrthographicSize = 5f;
-        [SerializeField] bool m_Orthographic = true;
 
         public static Camera main
         {
@@ -22,12 +21,6 @@ namespace UnityEngine
         {
             get { return m_OrthographicSize; }
             set { m_OrthographicSize = value; }
-        }
-
-        public bool orthographic
-        {
-            get { return m_Orthographic; }
-            set { m_Orthographic = value; }
         }
 
         public float aspect { get { return (float)Screen.width / Screen.height; } }
