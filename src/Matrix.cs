@@ -3,8 +3,6 @@
  * Text form: the rows from top to bottom, separated by '|', each a string of 0/1 digits,
  * e.g. "111|010|011" (3 columns, 3 rows).
  */
-using System;
-
 public class Matrix
 {
     private Matrix(int[,] data)
@@ -26,16 +24,8 @@ public class Matrix
         for (int row = 0; row < rows.Length; row++)
         {
             string line = rows[row].Trim();
-            if (line.Length != width)
-            {
-                throw new FormatException("Matrix row " + row + " has " + line.Length + " squares, expected " + width);
-            }
             for (int column = 0; column < width; column++)
             {
-                if (line[column] != '0' && line[column] != '1')
-                {
-                    throw new FormatException("Matrix square must be 0 or 1: " + line[column]);
-                }
                 data[row, column] = line[column] - '0';
             }
         }

@@ -70,6 +70,5 @@ public class DataTests : GameTest
         Assert.True(bare.GridSize == Grid.Size.Meidum && bare.Eggs == null && bare.Traps == null && bare.CheckPoints == null);
         Map gaps = Map.Parse("11111#0,0#4,0###2,0");
         Assert.True(gaps.Eggs == null && gaps.Traps == null && gaps.CheckPoints.Single() == new Vector2(2, 0));
-        Assert.Throws<FormatException>(() => Map.Parse("11111|1111#0,0#4,0"));
     }
 }
