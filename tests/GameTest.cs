@@ -60,7 +60,21 @@ public abstract class GameTest : IDisposable
     /// <summary>Plays a level from the Menu, past the tutorials.</summary>
     protected void PlayLevel(int level, int opened = 0)
     {
-        StartGame(new PlayerData { CurrentLevel = level, OpenedLevels = Math.Max(level, opened), TutorialLevel = 4, Sounds = true, FadeEffect = true, GridOpacity = 0.11764f, TrapOpacity = 1f });
+        Play(new PlayerData { CurrentLevel = level, OpenedLevels = Math.Max(level, opened), TutorialLevel = 4 });
+    }
+
+    /// <summary>Plays a tutorial level from the Menu.</summary>
+    protected void PlayTutorial(int tutorial)
+    {
+        Play(new PlayerData { CurrentLevel = 1, OpenedLevels = 1, TutorialLevel = tutorial, ShowTutorial = true });
+    }
+
+    void Play(PlayerData data)
+    {
+        data.Sounds = data.FadeEffect = true;
+        data.GridOpacity = 0.11764f;
+        data.TrapOpacity = 1f;
+        StartGame(data);
         Click("PlayButton");
         Player.Frames(2);
     }

@@ -60,9 +60,7 @@ public class MovementTests : GameTest
     [Fact]
     public void ClosedEndPointStopsThePointer()
     {
-        StartGame(new PlayerData { CurrentLevel = 1, OpenedLevels = 1, TutorialLevel = 3, ShowTutorial = true, Sounds = true, FadeEffect = true, GridOpacity = 0.11764f, TrapOpacity = 1f });
-        Click("PlayButton");
-        Player.Frames(2);
+        PlayTutorial(3);
         Assert.False(Game.MapManager.IsEndPointOpened);
 
         Key(KeyCode.RightArrow, 150);

@@ -29,9 +29,7 @@ public class ProgressTests : PlayTest
     [Fact]
     public void CollectingEveryEggOpensTheEndPoint()
     {
-        StartGame(new PlayerData { CurrentLevel = 1, OpenedLevels = 1, TutorialLevel = 3, ShowTutorial = true, Sounds = true, FadeEffect = true, GridOpacity = 0.11764f, TrapOpacity = 1f });
-        Click("PlayButton");
-        Player.Frames(2);
+        PlayTutorial(3);
         Assert.False(Game.MapManager.IsEndPointOpened);
         Assert.Equal(Game.MapManager.EndPointColor_Closed, EndPointColor);
 

@@ -90,7 +90,7 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> LoadedObjects()
         {
-            return objects.Where(o => o.InLoadedScene).ToList();
+            return objects.Where(o => o.InLoadedScene);
         }
 
         internal static void Awake(Component component)
@@ -129,20 +129,20 @@ namespace UnityEngine
             }
         }
 
-        static void Send(Component target, string message, params object[] args)
+        static void Send(Component target, string message)
         {
             var key = (target.GetType(), message);
             if (!messages.TryGetValue(key, out MethodInfo method))
             {
                 for (Type t = target.GetType(); method == null && t != null; t = t.BaseType)
                 {
-                    method = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, args.Select(a => a.GetType()).ToArray(), null);
+                    method = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
                 }
                 messages[key] = method;
             }
             if (method != null && target != null)
             {
-                Catch(() => method.Invoke(target, args));
+                Catch(() => method.Invoke(target, null));
             }
         }
 
