@@ -2,7 +2,7 @@
  * Raises pointer movement speed by 50% while the button is held, or while Space is held in the
  * editor. A press caches the base speed in oldSpeed, and a release restores it and clears the
  * cache so the next press captures a fresh base. On tutorial levels 1 and 2, a press resumes
- * frames. A release pauses them again unless the pointer is at (0,0) or at the map's end point.
+ * frames. A release pauses them again unless the pointer is gone, at (0,0) or at the map's end point.
  */
 using UnityEngine;
 
@@ -72,13 +72,15 @@ public class SpeedButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         {
             if (playerData.TutorialLevel == 2 || playerData.TutorialLevel == 1)
             {
-                Vector2 points = Managers.Instance.PointerManager.PointerGameObject.GetComponent<PointerMovement>().PointerScript.CurrentPosition;
-
-                if (Managers.Instance.PointerManager.PointerGameObject != null &&
-               points != new Vector2(0, 0)
-               && points != Managers.Instance.MapManager.CurrentMap.PointerEndPoint)
+                if (Managers.Instance.PointerManager.PointerGameObject != null)
                 {
-                    Managers.PauseFrames();
+                    Vector2 points = Managers.Instance.PointerManager.PointerGameObject.GetComponent<PointerMovement>().PointerScript.CurrentPosition;
+
+                    if (points != new Vector2(0, 0)
+                   && points != Managers.Instance.MapManager.CurrentMap.PointerEndPoint)
+                    {
+                        Managers.PauseFrames();
+                    }
                 }
             }
         }

@@ -51,4 +51,28 @@ public class TutorialTests : PlayTest
         Assert.Equal(4, Saved.TutorialLevel);
         Assert.Equal(1, Saved.CurrentLevel);
     }
+
+    [Fact]
+    public void LettingGoOfTheFastButtonDuringTheWinKeepsTheNextTutorialsSpeed()
+    {
+        PlayTutorial(1);
+        Go(RightArrow, 5, 0);
+        Assert.True(Player.Press("FastButton"));
+        Go(RightArrow, 9, 0);
+        WaitFor(() => PointerObject == null, () => Player.HoldKey(DownArrow, 1));
+        Player.Release();
+
+        WaitFor(() => Alpha("Tutorials/T1") == 1f);
+        DrawPath((3, 0));
+        Click("AcceptButton");
+        WaitFor(() => Alpha("Tutorials/pointerFastButton") == 1f);
+        float start = PointerObject.transform.position.x;
+        Assert.True(Player.Press("FastButton"));
+        Player.Frames(4);
+
+        // Tutorial 2 walks at 2 units a second; held, 3, so 4 frames (1/15 s) cover 0.2 units.
+        Assert.Equal(3f, PointerManager.MovementSpeed);
+        Assert.Equal(0.2f, PointerObject.transform.position.x - start, 3);
+        Player.Release();
+    }
 }
