@@ -121,7 +121,7 @@ namespace AdColony
         /// <summary>
         /// Notify user of new rewards with an alert but no badge/sound.
         /// </summary>
-        Alert = 3,
+        Alert = 4,
     }
 
     /// <summary>
