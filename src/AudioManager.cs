@@ -1,9 +1,12 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class AudioManager : MonoBehaviour
 {
     public static bool AllowSFX = true;
+    // The fade or sequence running on each object, so stopping one object's audio leaves the others'.
+    private Dictionary<GameObject, Coroutine> routines = new Dictionary<GameObject, Coroutine>();
 
     public static AudioManager GetInstance()
     {
@@ -37,7 +40,7 @@ public class AudioManager : MonoBehaviour
 
             if(fade)
             {
-                StartCoroutine(this.FadeVolume(src, volume, true));
+                routines[onObject] = StartCoroutine(this.FadeVolume(src, volume, true));
             }
         }
     }
@@ -74,6 +77,10 @@ public class AudioManager : MonoBehaviour
                     src.volume = i;
                     i -= 0.05f;
                 }
+                else
+                {
+                    yield break;
+                }
             }
 
             src.Stop();
@@ -83,7 +90,7 @@ public class AudioManager : MonoBehaviour
 
     public void PlayAudios(AudioClip[] clips, GameObject onObject, float[] volumes, float[] pitchs, bool[] loops)
     {
-        StartCoroutine(PlayAudiosPrivate(clips, onObject, volumes, pitchs, loops));
+        routines[onObject] = StartCoroutine(PlayAudiosPrivate(clips, onObject, volumes, pitchs, loops));
     }
 
     IEnumerator PlayAudiosPrivate(AudioClip[] clips, GameObject onObject, float[] volumes, float[] pitchs, bool[] loops)
@@ -117,11 +124,15 @@ public class AudioManager : MonoBehaviour
         AudioSource src = null;
         if ((src = onObject.GetComponent<AudioSource>()) != null)
         {
-            StopAllCoroutines();
+            Coroutine routine;
+            if (routines.TryGetValue(onObject, out routine))
+            {
+                StopCoroutine(routine);
+            }
 
             if (fade)
             {
-                StartCoroutine(this.FadeVolume(src, src.volume, false));
+                routines[onObject] = StartCoroutine(this.FadeVolume(src, src.volume, false));
             }
             else{
                 src.Stop();

@@ -151,8 +151,8 @@ public class Map : IDrawable
         float width = boxCollider.bounds.size.x;
         float height = boxCollider.bounds.size.y;
         var vectorScale = new Vector3(width, height);
-        drivedPosition.x = (vectorScale.x / 2 + actualPosition.x) / vectorScale.x * 100f;
-        drivedPosition.y = (vectorScale.y / 2 - actualPosition.y) / vectorScale.y * 100f;
+        drivedPosition.x = (vectorScale.x / 2 + actualPosition.x - boxCollider.gameObject.transform.position.x) / vectorScale.x * 100f;
+        drivedPosition.y = (vectorScale.y / 2 - actualPosition.y + boxCollider.gameObject.transform.position.y) / vectorScale.y * 100f;
         drivedPosition.z = actualPosition.z;
         return drivedPosition;
     }

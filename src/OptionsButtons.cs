@@ -111,6 +111,12 @@ public class OptionsButtons : MonoBehaviour {
 				         CameraHelper.UnitToPixel (1));
 			for (int i = Managers.Instance.MapManager.CurrentMapGrid.SquareGameObjects.Count - 1; i >= 0; i--) {
 				if (Managers.Instance.MapManager.CurrentMapGrid.SquareGameObjects [i] != null) {
+					// The old shared sprite and its texture go with the renderers, so they don't pile up.
+					SpriteRenderer oldRenderer = Managers.Instance.MapManager.CurrentMapGrid.SquareGameObjects [i].GetComponent<SpriteRenderer> ();
+					if (oldRenderer != null) {
+						Destroy (oldRenderer.sprite.texture);
+						Destroy (oldRenderer.sprite);
+					}
 					Destroy (Managers.Instance.MapManager.CurrentMapGrid.SquareGameObjects [i].GetComponent<SpriteRenderer> ());
 				}
 			}

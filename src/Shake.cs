@@ -35,7 +35,11 @@ public class Shake : MonoBehaviour
 
     public void ShakeCamera(float period, float strenght)
     {
-        OrigianlPos = transform.localPosition;
+        // The camera's Shake restores the rest position, so it keeps it, taken while it isn't shaken.
+        if (!Camera.main.GetComponent<Shake>().doShake)
+        {
+            Camera.main.GetComponent<Shake>().OrigianlPos = Camera.main.transform.localPosition;
+        }
         Camera.main.GetComponent<Shake>().shakeAmount = strenght;
         Camera.main.GetComponent<Shake>().shake = period;
     }

@@ -17,6 +17,7 @@ public class SpeedButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     /// Null means no press is in progress; a value is the unboosted speed to restore.
     /// </summary>
     private float? oldSpeed;   
+    private bool isPressed;
 
     private void Update()
     {
@@ -27,7 +28,7 @@ public class SpeedButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
                 oldSpeed = PointerManager.MovementSpeed;
             }
 
-            if (Input.GetKey(KeyCode.Space))
+            if (Input.GetKey(KeyCode.Space) || isPressed)
             {
                 // Example: a base of 4 becomes 4 + 0.5 × 4 = 6.
                 PointerManager.MovementSpeed = oldSpeed.Value + (SPEED_PERCENT/100f * oldSpeed.Value);
@@ -55,6 +56,7 @@ public class SpeedButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         }
 
         PointerManager.MovementSpeed = oldSpeed.Value + (SPEED_PERCENT / 100f * oldSpeed.Value);
+        isPressed = true;
 
         // While the accept button is shown, line movement is blocked during the hold and allowed
         // again on release.
@@ -89,6 +91,7 @@ public class SpeedButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         // OnPointerDown must have run first, since reading Value on a null oldSpeed throws.
         PointerManager.MovementSpeed = oldSpeed.Value;
         oldSpeed = null;
+        isPressed = false;
         if (AcceptButton.IsShown && !Managers.Instance.PointerManager.IsLineMovementActive)
         {
             Managers.Instance.PointerManager.AllowineMovement();

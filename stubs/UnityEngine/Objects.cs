@@ -66,6 +66,10 @@ namespace UnityEngine
                 c.gameObject.components.Remove(c);
                 c.destroyed = true;
             }
+            else if (!(obj is Component) && (object)obj != null)
+            {
+                obj.destroyed = true;
+            }
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -291,6 +295,11 @@ namespace UnityEngine
             Player.coroutines.Add(coroutine);
             coroutine.Step();
             return coroutine;
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            routine.done = true;
         }
 
         public void StopAllCoroutines()
