@@ -11,7 +11,7 @@ public static class DataHelper
     /// </summary>
     public static PlayerData CreateNewPlayerData()
     {
-        var data = new PlayerData() { CurrentLevel = 1, OpenedLevels = 1, TutorialLevel = 1, FadeEffect = true,AdsStop=false,ShowTutorial=true,Sounds=true,TrapOpacity=1F,GridOpacity=0.11764F };
+        var data = new PlayerData() { CurrentLevel = 1, OpenedLevels = 1, TutorialLevel = 1, FadeEffect = true,AdsStop=false,ShowTutorial=true,Sounds=true,TrapOpacity=TrapManager.Orginal_Opacity,GridOpacity=Grid.Orginal_Opacity };
         File.WriteAllBytes(DATA_KEY, BinatySerialization.SerializeByte(data));
         LocalPlayerData = data;
         return LocalPlayerData;

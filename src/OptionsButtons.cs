@@ -75,8 +75,8 @@ public class OptionsButtons : MonoBehaviour {
         FadeEffect = true;
         // Reset puts grid opacity at 0.11764, makes traps fully opaque and turns sound and fade
         // back on. The ads setting is left as it was.
-        Grid.ColorsOpacity = 0.11764f;
-		TrapManager.ColorsOpacity = 1.0f;
+        Grid.ColorsOpacity = Grid.Orginal_Opacity;
+		TrapManager.ColorsOpacity = TrapManager.Orginal_Opacity;
         TrapManager.FadeEffect = FadeEffect;
         AudioManager.AllowSFX = Sound;
         PlayerData playerData = DataHelper.GetPlayerData ();
