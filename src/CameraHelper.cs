@@ -14,9 +14,7 @@ public class CameraHelper : MonoBehaviour
         {
             Camera cam = Camera.main;
             var height = 2F * cam.orthographicSize;
-            var width = height * cam.aspect;
-
-            return width;
+            return height * cam.aspect;
         }
     }
 
@@ -24,10 +22,7 @@ public class CameraHelper : MonoBehaviour
     {
         get
         {
-            Camera cam = Camera.main;
-            float screenHeight = 2F * cam.orthographicSize;
-
-            return screenHeight;
+            return 2F * Camera.main.orthographicSize;
         }
     }
 

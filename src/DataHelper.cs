@@ -47,9 +47,7 @@ public static class DataHelper
         {
             if (LocalPlayerData == null)
             {
-                var bits = File.ReadAllBytes(DATA_KEY);
-                var playerData = BinatySerialization.DeserializeToObject(bits);
-                LocalPlayerData = playerData;
+                LocalPlayerData = BinatySerialization.DeserializeToObject(File.ReadAllBytes(DATA_KEY));
             }
             return LocalPlayerData;
         }

@@ -33,8 +33,7 @@ public class Grid : IDrawable
     {
         get
         {
-            var SquareSize = new Vector2(Map.ActualWidth / MapMatrix.Width, Map.ActualHeight / MapMatrix.Height);
-            return SquareSize;
+            return new Vector2(Map.ActualWidth / MapMatrix.Width, Map.ActualHeight / MapMatrix.Height);
         }
     }
    
@@ -43,8 +42,7 @@ public class Grid : IDrawable
     {
         get
         {
-            var SquareSize = new Vector2(CameraHelper.PixelToUnit(Map.ActualWidth / MapMatrix.Width), CameraHelper.PixelToUnit(Map.ActualHeight / MapMatrix.Height));
-            return SquareSize;
+            return new Vector2(CameraHelper.PixelToUnit(Map.ActualWidth / MapMatrix.Width), CameraHelper.PixelToUnit(Map.ActualHeight / MapMatrix.Height));
         }
     }
 
@@ -57,8 +55,7 @@ public class Grid : IDrawable
             new Vector2(0, 1),
             CameraHelper.UnitToPixel(1f));
 
-        Vector3 AreaSize = Vector3.zero;
-        AreaSize = mapSprite.bounds.size;
+        Vector3 AreaSize = mapSprite.bounds.size;
 
         Vector3 FirstPosition = Map.DrivedToRelativePosition(new Vector3(0, 0));
         Vector3 TempPosition = FirstPosition;
@@ -95,11 +92,10 @@ public class Grid : IDrawable
 
     public Texture2D CreateTexture()
     {
-        Texture2D texture = TextureHelper.CreateTexture2D(
+        return TextureHelper.CreateTexture2D(
             (int)SquareSizeInPixel.x,
             (int)SquareSizeInPixel.y,
             new Color(SqaureColor.r, SqaureColor.g, SqaureColor.b, ColorsOpacity),
             SperatorColor);
-        return texture;
     }
 }

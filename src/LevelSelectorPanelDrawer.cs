@@ -58,7 +58,6 @@ public class LevelSelectorPanelDrawer : MonoBehaviour {
     void AddButton(LevelButton.ButtonType buttonType, int level)
     {
         Object button = null;
-        Vector3 startingPosition = Vector3.zero;
         switch (buttonType)
         {
             case LevelButton.ButtonType.CurrentLevel:
@@ -72,10 +71,9 @@ public class LevelSelectorPanelDrawer : MonoBehaviour {
                 break;
         }
 
-        startingPosition = LastAddPosition;
         GameObject go = (GameObject)Instantiate(button);
         go.transform.SetParent(scrollViewContent.transform, false);
-        go.GetComponent<RectTransform>().localPosition = startingPosition;
+        go.GetComponent<RectTransform>().localPosition = LastAddPosition;
         if (count == ELEMENT_PER_ROW)
         {
             LastAddPosition = new Vector3(StartingPoint.x, LastAddPosition.y + Y_OFFEST);

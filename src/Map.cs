@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 public class Map : IDrawable
 {
@@ -11,7 +10,7 @@ public class Map : IDrawable
         Traps = traps;
         Eggs = eggs;
         CheckPoints = checkPoints;
-        GridSize = (Grid.Size)Enum.Parse(typeof(Grid.Size), mapMatrix.Width.ToString());
+        GridSize = (Grid.Size)mapMatrix.Width;
         PointerManager.MovementSpeed = PointerSpeed;
         TrapManager.MovementSpeedEffectInSec = TrapFadeSpeed;
         TrapManager.MovementSpeedInSec = TrapMovementSpeed;
@@ -108,8 +107,7 @@ public class Map : IDrawable
         get
         {
             BoxCollider2D boxCollider = Managers.Instance.MapManager.gameObject.GetComponent<BoxCollider2D>();
-            int width = CameraHelper.UnitToPixel(boxCollider.bounds.size.x);
-            return width;
+            return CameraHelper.UnitToPixel(boxCollider.bounds.size.x);
         }
     }
 
@@ -118,8 +116,7 @@ public class Map : IDrawable
         get
         {
             BoxCollider2D boxCollider = Managers.Instance.MapManager.gameObject.GetComponent<BoxCollider2D>();
-            int height = CameraHelper.UnitToPixel(boxCollider.bounds.size.y);
-            return height;
+            return CameraHelper.UnitToPixel(boxCollider.bounds.size.y);
         }
     }
 
@@ -150,9 +147,8 @@ public class Map : IDrawable
         BoxCollider2D boxCollider = Managers.Instance.MapManager.gameObject.GetComponent<BoxCollider2D>();
         float width = boxCollider.bounds.size.x;
         float height = boxCollider.bounds.size.y;
-        var vectorScale = new Vector3(width, height);
-        drivedPosition.x = (vectorScale.x / 2 + actualPosition.x - boxCollider.gameObject.transform.position.x) / vectorScale.x * 100f;
-        drivedPosition.y = (vectorScale.y / 2 - actualPosition.y + boxCollider.gameObject.transform.position.y) / vectorScale.y * 100f;
+        drivedPosition.x = (width / 2 + actualPosition.x - boxCollider.gameObject.transform.position.x) / width * 100f;
+        drivedPosition.y = (height / 2 - actualPosition.y + boxCollider.gameObject.transform.position.y) / height * 100f;
         drivedPosition.z = actualPosition.z;
         return drivedPosition;
     }
@@ -181,7 +177,6 @@ public class Map : IDrawable
         {
             checkPoints = CheckPoint.ParseToArray(MainSplitter[5]);
         }
-        Map returnMap = new Map(newMatrix, start, end, traps, eggs, checkPoints, PointerSpeed, TrapFadeSpeed, TrapMovementSpeed);
-        return returnMap;
+        return new Map(newMatrix, start, end, traps, eggs, checkPoints, PointerSpeed, TrapFadeSpeed, TrapMovementSpeed);
     }
 }

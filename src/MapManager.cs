@@ -68,13 +68,11 @@ public class MapManager : MonoBehaviour
 
     public LineRenderer GetLineMovementRendrer()
     {
-        LineRenderer lineMovement = Managers.Instance.LineMovementRendrer;
-        return lineMovement;
+        return Managers.Instance.LineMovementRendrer;
     }
 
     public void ClearLineMovementRendrer()
     {
-        LineRenderer lineMovement = Managers.Instance.LineMovementRendrer;
-        lineMovement.numPositions = 0;
+        Managers.Instance.LineMovementRendrer.numPositions = 0;
     }
 }

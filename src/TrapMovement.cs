@@ -213,7 +213,7 @@ public class TrapMovement : MonoBehaviour
     private IEnumerator ShowEffect(Vector2 oldMatrixPos)
     {
 
-        var gm = new Trap(TrapScript.MoveDirection, TrapScript.GridSqaureSizeInUnit, (int)oldMatrixPos.x,(int) oldMatrixPos.y, (Grid.Size)System.Enum.Parse(typeof(Grid.Size), TrapScript.Size.ToString()), true).Draw(Managers.Instance.MapManager.gameObject);
+        var gm = new Trap(TrapScript.MoveDirection, TrapScript.GridSqaureSizeInUnit, (int)oldMatrixPos.x,(int) oldMatrixPos.y, (Grid.Size)TrapScript.Size, true).Draw(Managers.Instance.MapManager.gameObject);
         var sr = gm.GetComponent<SpriteRenderer>();
         sr.color = new Color(sr.color.r, sr.color.g, sr.color.b, sr.color.a-0.5F);
 
