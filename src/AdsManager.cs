@@ -55,26 +55,26 @@ public class AdsManager : MonoBehaviour
                 UI_Buttons.Me.ShowPanel(UI_Buttons.Me.AdsPanel); //显示展示插屏广告时候的界面: 为了隐藏插屏广告加载界面 
             }
             var interstitial = new GoogleMobileAds.Api.InterstitialAd("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
-            interstitial.OnAdLoaded += (object a, EventArgs b) =>
+            interstitial.OnAdLoaded += (object sender, EventArgs args) =>
             {
                 HideAdPanel();
                 interstitial.Show();
                 Managers.ResumeFrames();
             };
 
-            interstitial.OnAdClosed += (object a, EventArgs b) =>
+            interstitial.OnAdClosed += (object sender, EventArgs args) =>
             {
                 HideAdPanel();
                 interstitial.Destroy();
                 Managers.ResumeFrames();
             };
-            interstitial.OnAdFailedToLoad += (object a, AdFailedToLoadEventArgs b) =>
+            interstitial.OnAdFailedToLoad += (object sender, AdFailedToLoadEventArgs args) =>
             {
                 HideAdPanel();
                 interstitial.Destroy();
                 Managers.ResumeFrames();
             };
-            interstitial.OnAdLeavingApplication += (object a, EventArgs b) =>
+            interstitial.OnAdLeavingApplication += (object sender, EventArgs args) =>
             {
                 HideAdPanel();
                 interstitial.Destroy();

@@ -20,8 +20,8 @@ public class LineMovement : MonoBehaviour
                     Managers.Instance.MapManager.ClearLineMovementRendrer();
                     Managers.Instance.MapManager.LineMovementMatrixActualPosition.Clear();
                     Managers.Instance.PointerManager.AllowineMovement();
-                    var tmp = Managers.Instance.PointerManager.PointerGameObject.GetComponent<PointerMovement>().PointerScript.CurrentPosition;
-                    Managers.Instance.MapManager.AddLineMovementPosition((int)tmp.x, (int)tmp.y);
+                    var pointerPosition = Managers.Instance.PointerManager.PointerGameObject.GetComponent<PointerMovement>().PointerScript.CurrentPosition;
+                    Managers.Instance.MapManager.AddLineMovementPosition((int)pointerPosition.x, (int)pointerPosition.y);
 
                 }
             }

@@ -111,11 +111,11 @@ public class Managers : MonoBehaviour
 
     public static void ShowControllers(bool show)
     {
-        GameObject gm1 = GameObject.Find("DirectionsAnalog");
+        GameObject controllers = GameObject.Find("DirectionsAnalog");
 
-        gm1.GetComponent<CanvasGroup>().blocksRaycasts = show;
-        gm1.GetComponent<CanvasGroup>().interactable = show;
-        gm1.GetComponent<CanvasGroup>().alpha = show ? 1 : 0;
+        controllers.GetComponent<CanvasGroup>().blocksRaycasts = show;
+        controllers.GetComponent<CanvasGroup>().interactable = show;
+        controllers.GetComponent<CanvasGroup>().alpha = show ? 1 : 0;
 
         if (!Instance.ButtonDirection.Active)
         {
@@ -129,18 +129,18 @@ public class Managers : MonoBehaviour
 
     public static void ShowFastButton(bool show)
     { 
-        GameObject gm1 = GameObject.Find("FastButton");
+        GameObject fastButton = GameObject.Find("FastButton");
 
-        gm1.GetComponent<CanvasGroup>().blocksRaycasts = show;
-        gm1.GetComponent<CanvasGroup>().interactable = show;
-        gm1.GetComponent<CanvasGroup>().alpha = show ? 1 : 0;
+        fastButton.GetComponent<CanvasGroup>().blocksRaycasts = show;
+        fastButton.GetComponent<CanvasGroup>().interactable = show;
+        fastButton.GetComponent<CanvasGroup>().alpha = show ? 1 : 0;
     }
 
-    public static void ShowUIGameobject(GameObject gm1, bool show)
+    public static void ShowUIGameobject(GameObject uiGameobject, bool show)
     {
-        gm1.GetComponent<CanvasGroup>().blocksRaycasts = show;
-        gm1.GetComponent<CanvasGroup>().interactable = show;
-        gm1.GetComponent<CanvasGroup>().alpha = show ? 1 : 0;
+        uiGameobject.GetComponent<CanvasGroup>().blocksRaycasts = show;
+        uiGameobject.GetComponent<CanvasGroup>().interactable = show;
+        uiGameobject.GetComponent<CanvasGroup>().alpha = show ? 1 : 0;
     }
 
     public static void PauseFrames()

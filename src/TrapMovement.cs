@@ -213,8 +213,8 @@ public class TrapMovement : MonoBehaviour
     private IEnumerator ShowEffect(Vector2 oldMatrixPos)
     {
 
-        var gm = new Trap(TrapScript.MoveDirection, TrapScript.GridSqaureSizeInUnit, (int)oldMatrixPos.x,(int) oldMatrixPos.y, (Grid.Size)TrapScript.Size, true).Draw(Managers.Instance.MapManager.gameObject);
-        var sr = gm.GetComponent<SpriteRenderer>();
+        var effect = new Trap(TrapScript.MoveDirection, TrapScript.GridSqaureSizeInUnit, (int)oldMatrixPos.x,(int) oldMatrixPos.y, (Grid.Size)TrapScript.Size, true).Draw(Managers.Instance.MapManager.gameObject);
+        var sr = effect.GetComponent<SpriteRenderer>();
         sr.color = new Color(sr.color.r, sr.color.g, sr.color.b, sr.color.a-0.5F);
 
         float t = 0;
@@ -227,8 +227,8 @@ public class TrapMovement : MonoBehaviour
         }
         sr.color = new Color(sr.color.r, sr.color.g, sr.color.b, 0F);
 
-        Managers.Instance.TrapManager.TrapGameObjects.Remove(gm);
-        Destroy(gm);
+        Managers.Instance.TrapManager.TrapGameObjects.Remove(effect);
+        Destroy(effect);
     }
 
     private bool CheckPointerInNextPositon(Vector2 nextPositon)
